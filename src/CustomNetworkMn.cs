@@ -28,6 +28,7 @@ public class CustomNetworkMn : NetworkManager
         if (resetManager != null)
         {
             Debug.Log("Init call in server!");
+            resetManager.objectsToTrack = objectsToTrack;
             resetManager.Initialize();
         }
     }

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class CameraController : Singleton<CameraController>
+{
+    [SerializeField] private Camera cam;
+    [SerializeField] private float sizePerScale = 10;
+
+    public void SetOrthorSizeCamera(float scale)
+    {
+        cam.orthographicSize = scale * sizePerScale;
+    }
+}
