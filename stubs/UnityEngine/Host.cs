@@ -12,6 +12,8 @@ namespace UnityEngine
     {
         public static readonly List<GameObject> scene = new List<GameObject>();
 
+        internal static IEnumerable<Component> ActiveComponents => scene.Where(g => g.activeSelf).SelectMany(g => g.components);
+
         // An object outside the scene, as a prefab asset is.
         public static GameObject Prefab(string name)
         {
@@ -26,7 +28,7 @@ namespace UnityEngine
             Time.deltaTime = Time.fixedDeltaTime;
             foreach (string message in new[] { "Start", "FixedUpdate", "Update" })
             {
-                foreach (Behaviour b in scene.Where(g => g.activeSelf).SelectMany(g => g.components).OfType<Behaviour>().Where(b => b.enabled).ToList())
+                foreach (Behaviour b in ActiveComponents.OfType<Behaviour>().Where(b => b.enabled).ToList())
                 {
                     // Start once, and the other messages only after it.
                     if (b.started == (message == "Start")) continue;
@@ -85,7 +87,8 @@ namespace UnityEngine
         {
             string file = Path.Combine(AppContext.BaseDirectory, "Resources", path);
             if (typeof(T) == typeof(GameObject)) return File.Exists(file + ".prefab") ? Host.Prefab(Path.GetFileName(path)) as T : null;
-            string found = Directory.Exists(Path.GetDirectoryName(file)) ? Directory.GetFiles(Path.GetDirectoryName(file), Path.GetFileName(file) + ".*").FirstOrDefault() : null;
+            string dir = Path.GetDirectoryName(file);
+            string found = Directory.Exists(dir) ? Directory.GetFiles(dir, Path.GetFileName(file) + ".*").FirstOrDefault() : null;
             return found == null ? null : new TextAsset(File.ReadAllText(found)) as T;
         }
     }

@@ -32,7 +32,7 @@ namespace UnityEngine
 
         public static T FindFirstObjectByType<T>() where T : Object
         {
-            return Host.scene.Where(g => g.activeSelf).SelectMany(g => g.components).OfType<T>().FirstOrDefault();
+            return Host.ActiveComponents.OfType<T>().FirstOrDefault();
         }
     }
 
