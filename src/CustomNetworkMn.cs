@@ -40,7 +40,7 @@ public class CustomNetworkMn : NetworkManager
         if (numPlayers >= 2)
         {
             // Chặn nếu đủ 2 người
-            StopClient();
+            conn.Disconnect();
             return;
         }
 

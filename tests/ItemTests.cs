@@ -87,5 +87,6 @@ public class ItemTests : SceneTest
         scene.network.OnServerAddPlayer(third);
         Assert.Equal(2, scene.network.numPlayers);
         Assert.Null(third.identity);
+        Assert.False(third.isReady);
     }
 }

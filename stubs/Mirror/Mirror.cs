@@ -12,8 +12,12 @@ namespace Mirror
     {
         public readonly int connectionId;
         public NetworkIdentity identity;
+        public bool isReady = true;
 
         public NetworkConnectionToClient(int networkConnectionId) => connectionId = networkConnectionId;
+
+        // With no transport, disconnecting only marks the connection not ready.
+        public void Disconnect() => isReady = false;
     }
 
     public static class NetworkServer
@@ -37,9 +41,6 @@ namespace Mirror
             conn.identity = new GameObject("Player [connId=" + conn.connectionId + "]").AddComponent<NetworkIdentity>();
             numPlayers++;
         }
-
-        // Stops the local client; a server started with StartServer has none.
-        public void StopClient() { }
     }
 }
 
