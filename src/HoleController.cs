@@ -25,6 +25,7 @@ public class HoleController : MonoBehaviour
     private int m_currentSize;
     public int m_currentExp;
     Tween tweenSlider;
+    Tween tweenStun;
     [SerializeField] private ParticleSystem VFX_Flash;
     [SerializeField] private ParticleSystem VFX_AddTime;
     [SerializeField] private ParticleSystem VFX_LevelUp;
@@ -208,7 +209,7 @@ public class HoleController : MonoBehaviour
                 Singleton<MainCanvas>.Instance.popupGameplay.UpdateSlider(2,
                     TimeUntilReset(dateTimeStart_Magnet, 8));
                 foreach (var hit in Physics.SphereCastAll(transform.position, range, Vector3.forward,
-                             Mathf.Infinity, layerItem))
+                             0, layerItem))
                 {
                     Transform _tf = hit.transform;
                     var rb = _tf.GetComponent<Rigidbody>();
@@ -426,7 +427,8 @@ public class HoleController : MonoBehaviour
         VFX_StunByBomb.Play();
         isStun = true;
 
-        imgSliderStun.DOFillAmount(0, 5).OnComplete(() =>
+        tweenStun.Kill();
+        tweenStun = imgSliderStun.DOFillAmount(0, 5).OnComplete(() =>
         {
             imgSliderStun.gameObject.SetActive(false);
             VFX_StunByBomb.gameObject.SetActive(false);

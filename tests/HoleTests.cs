@@ -115,12 +115,14 @@ public class HoleTests : SceneTest
         far.position = new Vector3(1.5f, 0, 0);
         near.position = new Vector3(0.5f, 0, 0);
         above.position = new Vector3(1.2f, 1, 0);
+        Vector3 ahead = scene.items[3].transform.position;
         new GameObject("NoRigidbody") { layer = GameScene.ItemLayer }.AddComponent<Collider>();
         hole.Booster_Magnet();
         Steps(1);
         Assert.Equal(new Vector3(1.44f, 0, 0), far.position);
         Assert.Equal(new Vector3(0.5f, 0, 0), near.position);
         Assert.Equal(new Vector3(1.14f, 1, 0), above.position);
+        Assert.Equal(ahead, scene.items[3].transform.position);
         hole.ReturnTimeBooster(5);
         hole.ReturnTimeBooster(-12);
         Steps(1);
@@ -152,6 +154,10 @@ public class HoleTests : SceneTest
         bomb.SetActive(false);
         hole.StunByBomb();
         Assert.True(bomb.activeSelf);
+        Steps(200);
+        hole.StunByBomb();
+        Steps(100);
+        Assert.True(stunBar.gameObject.activeSelf);
     }
 
     [Fact]

@@ -97,9 +97,4 @@ namespace UnityEngine
         public static implicit operator int(LayerMask mask) => mask.value;
         public static implicit operator LayerMask(int value) => new LayerMask { value = value };
     }
-
-    public static class Mathf
-    {
-        public const float Infinity = float.PositiveInfinity;
-    }
 }
