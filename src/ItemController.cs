@@ -1,6 +1,5 @@
 using DG.Tweening;
 using Mirror;
-using Mirror.Examples.MultipleMatch;
 using UnityEngine;
 
 /// <summary>

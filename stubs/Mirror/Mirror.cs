@@ -43,6 +43,3 @@ namespace Mirror
         }
     }
 }
-
-// Shipped with the package, imported by ItemController.
-namespace Mirror.Examples.MultipleMatch { }
