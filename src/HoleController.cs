@@ -73,7 +73,7 @@ public class HoleController : MonoBehaviour
         rgHole = GetComponent<Rigidbody>();
         // If no skin row matches the saved skin ID, index is -1 and the indexing below throws.
         int index = Array.FindIndex(Singleton< GameData >.Instance.cSVSkinHoles,x => x.ID ==DataSaveManager.playerSaveData.idChosen_skinhole);
-        GameObject _skin = Instantiate(Resources.Load<GameObject>(Singleton<GameData>.Instance.cSVSkinHoles[index].URL_Prefab),transform).gameObject;
+        GameObject _skin = Instantiate(Resources.Load<GameObject>(Singleton<GameData>.Instance.cSVSkinHoles[index].URL_Prefab),transform);
 
         // The skin is parented to TF_Skin so that only the skin turns toward the move direction
         // while this transform keeps its scale.
@@ -327,8 +327,7 @@ public class HoleController : MonoBehaviour
     /// </summary>
     TimeSpan TimeUntilReset(DateTime dateTimeStart, float time)
     {
-        DateTime d2 = DateTime.Now;
-        return dateTimeStart.AddSeconds(time) - d2;
+        return dateTimeStart.AddSeconds(time) - DateTime.Now;
     }
 
     #region Booster

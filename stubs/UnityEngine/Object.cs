@@ -42,7 +42,6 @@ namespace UnityEngine
         public Transform transform;
         public int layer;
         public bool activeSelf { get; private set; } = true;
-        public GameObject gameObject => this;
 
         public GameObject(string name)
         {
