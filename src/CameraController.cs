@@ -5,7 +5,7 @@ public class CameraController : Singleton<CameraController>
     [SerializeField] private Camera cam;
     [SerializeField] private float sizePerScale = 10;
 
-    public void SetOrthorSizeCamera(float scale)
+    public void SetOrthoSizeCamera(float scale)
     {
         cam.orthographicSize = scale * sizePerScale;
     }

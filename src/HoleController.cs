@@ -116,10 +116,10 @@ public class HoleController : MonoBehaviour
 
                 // The step is m_speed per physics tick, not per second. At a full-length heading
                 // and speed 0.05, the hole moves 0.05 units each tick.
-                Vector3 tartgetPosition = transform.position + currentDirection * m_speed;
-                rgHole.MovePosition(tartgetPosition);
+                Vector3 targetPosition = transform.position + currentDirection * m_speed;
+                rgHole.MovePosition(targetPosition);
                 Debug.Log("m_speed :"+m_speed);
-                Debug.Log("New position: "+tartgetPosition);
+                Debug.Log("New position: "+targetPosition);
             }
         }
 
@@ -171,7 +171,7 @@ public class HoleController : MonoBehaviour
         sliderLevel.value = m_currentExp;
         // The camera follows the base table scale here, not m_scale, so the upsize bonus does not
         // widen the view on level-up.
-        Singleton<CameraController>.Instance.SetOrthorSizeCamera(Singleton<GameData>.Instance.cSVHoleDatas[m_currentSize].Scale);
+        Singleton<CameraController>.Instance.SetOrthoSizeCamera(Singleton<GameData>.Instance.cSVHoleDatas[m_currentSize].Scale);
         txtSize.text = "Size " + m_currentSize;
         // After a 0.4 s delay, the hole pops to 120% of its scale, then settles back to m_scale.
         DOVirtual.DelayedCall(0.4f,
@@ -233,8 +233,8 @@ public class HoleController : MonoBehaviour
 
                             forceDirection.Normalize();
                             // Moves items 3 units per second toward the hole.
-                            Vector3 tartgetPosition = hit.transform.position + forceDirection * pullStrength * Time.fixedDeltaTime;
-                            rb.MovePosition(tartgetPosition);
+                            Vector3 targetPosition = hit.transform.position + forceDirection * pullStrength * Time.fixedDeltaTime;
+                            rb.MovePosition(targetPosition);
                         }
                 }
             }
@@ -277,7 +277,7 @@ public class HoleController : MonoBehaviour
                 CheckUseBoosterSize();
                 transform.DOScale(new Vector3(m_scale, 1, m_scale), 1.5f);
                 // On expiry the camera goes back to the unboosted scale.
-                Singleton<CameraController>.Instance.SetOrthorSizeCamera(m_scale);
+                Singleton<CameraController>.Instance.SetOrthoSizeCamera(m_scale);
                 Singleton<MainCanvas>.Instance.popupGameplay.ListProgressBooster[0].gameObject.SetActive(false);
             }
         }
@@ -290,7 +290,7 @@ public class HoleController : MonoBehaviour
             {
                 isIndicator = false;
                 Singleton<MainCanvas>.Instance.popupGameplay.ListProgressBooster[1].gameObject.SetActive(false);
-                Singleton<MainCanvas>.Instance.popupGameplay.OffInidicator();
+                Singleton<MainCanvas>.Instance.popupGameplay.OffIndicator();
             }
         }
 
@@ -343,7 +343,7 @@ public class HoleController : MonoBehaviour
             isUpSize = true;
             CheckUseBoosterSize();
             transform.DOScale(new Vector3(m_scale, 1, m_scale), 1.5f);
-            Singleton<CameraController>.Instance.SetOrthorSizeCamera(m_scale);
+            Singleton<CameraController>.Instance.SetOrthoSizeCamera(m_scale);
             dateTimeStart_UpSize = DateTime.Now;
         }
     }

@@ -29,7 +29,7 @@ public class PopupGameplay : MonoBehaviour
         ListProgressBooster[index].value = (float)left.TotalSeconds;
     }
 
-    public void OffInidicator()
+    public void OffIndicator()
     {
         objIndicator.SetActive(false);
     }
